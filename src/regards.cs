@@ -96,6 +96,9 @@ namespace cyteVo
                 // eApplikation is set only on the instance that is actually stored.
                 receiver.eApplikation = eApplikation;
                 oRecievierList.Add(receiver);
+                // A receiver registered later gets the actions already subscribed.
+                foreach (Action<DispatcherStatusEventArgs> action in oRecievierPendingSubscribtions.Values)
+                    receiver.StatusChangedAction += action;
             }
         }
 

@@ -126,10 +126,13 @@ namespace cyteVo.Tests
 
             cyteVo.SubscribeStatusChangedAction(owner, action);
             cyteVo.SubscribeStatusChangedAction(owner, action);
+            var late = new TestReceiver();
+            cyteVo.registerReceiver(late, Applikation.WMS);
             first.Raise();
             second.Raise();
+            late.Raise();
 
-            Assert.Equal(2, calls);
+            Assert.Equal(3, calls);
         }
 
         [Fact]
