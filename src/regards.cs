@@ -131,22 +131,24 @@ namespace cyteVo
             List<IDispatcherReceiver> _liRec;
 
             lock (oRecvierListLock)
-                _liRec = oRecievierList.ToList();
-            // One subscription per receivingObject; a second call with the same key is ignored
-            // even if it passes a different action.
-            if (oRecievierPendingSubscribtions.ContainsKey(receivingObject))
-                return;
-            foreach (IDispatcherReceiver rec in _liRec)
             {
-                // Removing before adding leaves exactly one copy of the action on a receiver that
-                // already had it.
-                rec.StatusChangedAction -= action;
-                rec.StatusChangedAction += action;
+                _liRec = oRecievierList.ToList();
+                // One subscription per receivingObject; a second call with the same key is ignored
+                // even if it passes a different action.
+                if (oRecievierPendingSubscribtions.ContainsKey(receivingObject))
+                    return;
+                foreach (IDispatcherReceiver rec in _liRec)
+                {
+                    // Removing before adding leaves exactly one copy of the action on a receiver that
+                    // already had it.
+                    rec.StatusChangedAction -= action;
+                    rec.StatusChangedAction += action;
+                }
+                // With no receivers the key is not recorded, so a later call with the same object
+                // subscribes again once receivers exist.
+                if (_liRec.Count > 0)
+                    oRecievierPendingSubscribtions.Add(receivingObject, action);
             }
-            // With no receivers the key is not recorded, so a later call with the same object
-            // subscribes again once receivers exist.
-            if (_liRec.Count > 0)
-                oRecievierPendingSubscribtions.Add(receivingObject, action);
         }
 
         /// <summary>
