@@ -76,7 +76,7 @@ namespace cyteVo
         public static List<IDispatcherReceiver> GetRegisterReceiver()
         {
             lock (oRecvierListLock)
-                return oRecievierList;
+                return oRecievierList.ToList();
         }
 
         /// <summary>

@@ -74,11 +74,13 @@ namespace cyteVo.Tests
             cyteVo.registerReceiver(otherApp, Applikation.WMS);
             cyteVo.registerReceiver(otherType, Applikation.WAWI);
 
-            Assert.Equal(new IDispatcherReceiver[] { first, otherApp, otherType }, cyteVo.GetRegisterReceiver());
+            var registered = cyteVo.GetRegisterReceiver();
+            Assert.Equal(new IDispatcherReceiver[] { first, otherApp, otherType }, registered);
             Assert.Equal(Applikation.WAWI, first.eApplikation);
             Assert.Equal(Applikation.WMS, same.eApplikation);
             cyteVo.ClearRecevierList();
             Assert.Empty(cyteVo.GetRegisterReceiver());
+            Assert.Equal(3, registered.Count);
         }
 
         [Fact]
