@@ -47,7 +47,8 @@ namespace cyteVo
         {
             get
             {
-                return oRecievierList.Any(_r => _r.IsWorking);
+                lock (oRecvierListLock)
+                    return oRecievierList.Any(_r => _r.IsWorking);
             }
         }
 
